@@ -26,7 +26,7 @@ namespace CyleRex
         Common.VidPid romdevVidPid;
         Point lastPoint = Point.Empty;
 
-        eState curstate;
+        eState curstate = eState.STATE_CHECKFW;
 
         bool retryclose = false;
         public bool checkingretry = false;
@@ -550,8 +550,7 @@ namespace CyleRex
                 }
                 else if ((Common.updateInfo.UpdateSTM32 == true) && Common.updateInfo.ActSTM32FWVer != "")
                 {
-                    // stm32ver already ends with "." here, so this text has two dots before the 0.
-                    labelCurFWver.Text = Properties.Resources.devicever + stm32ver + ".0";
+                    labelCurFWver.Text = Properties.Resources.devicever + stm32ver + "0";
                 }
                 else
                 {
@@ -739,7 +738,7 @@ namespace CyleRex
         public void ProgramCXFW(object verifyonly)
         {
             string filepath;
-            if (Common.updateInfo.FWType == FWTYPE.FWTYPE_PTC)
+            if (Common.updateInfo.FWType == FWFileType.PTC)
             {
                 filepath = AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "CXFW.ptc";
             }
@@ -751,7 +750,7 @@ namespace CyleRex
             // it is not already there. An existing file is used as it is.
             if (!File.Exists(filepath))
             {
-                if (Common.updateInfo.FWType == FWTYPE.FWTYPE_PTC)
+                if (Common.updateInfo.FWType == FWFileType.PTC)
                 {
                     FileStream fs1 = new FileStream(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "CXFW.ptc", FileMode.Create);
                     StreamWriter sw1 = new StreamWriter(fs1);
@@ -926,7 +925,7 @@ namespace CyleRex
                     }
                     else if ((Common.updateInfo.UpdateSTM32 == true) && Common.updateInfo.ActSTM32FWVer != "")
                     {
-                        labelCurFWver.Text = Properties.Resources.devicever + present_ver_str + ".0";
+                        labelCurFWver.Text = Properties.Resources.devicever + present_ver_str + "0";
                     }
                     else
                     {
