@@ -127,8 +127,11 @@ namespace CyleRex.Tests
             return form.Controls[name];
         }
 
-        /// <summary>Answers the next message box with the given button once it shows; the result tells whether one showed.</summary>
-        public static Func<bool> Answer(DialogResult button)
+        /// <summary>
+        /// Answers the next message box with the given button once it shows: first runs meanwhile,
+        /// then the answer waits until ready holds. The result tells whether a box showed.
+        /// </summary>
+        public static Func<bool> Answer(DialogResult button, Action meanwhile = null, Func<bool> ready = null)
         {
             bool shown = false;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
@@ -136,17 +139,30 @@ namespace CyleRex.Tests
             {
                 foreach (Form open in Application.OpenForms)
                 {
-                    if (open.GetType().Name == "MessageBoxForm")
+                    if (open.GetType().Name != "MessageBoxForm")
+                    {
+                        continue;
+                    }
+                    if (!shown)
+                    {
+                        shown = true;
+                        meanwhile?.Invoke();
+                    }
+                    if (ready == null || ready())
                     {
                         timer.Stop();
-                        shown = true;
                         open.DialogResult = button;
-                        return;
                     }
+                    return;
                 }
             };
             timer.Start();
             return () => shown;
+        }
+
+        public static void Click(Form form, string button)
+        {
+            ((Button)Control(form, button)).PerformClick();
         }
     }
 }
