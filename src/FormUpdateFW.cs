@@ -177,6 +177,10 @@ namespace CyleRex
         /// </summary>
         private void HandleDeviceListenerEvent(object sender, DeviceListenerEvent e)
         {
+            if (checkingretry && e.IsConnected())
+            {
+                devreconnect = true;
+            }
             if (this.deviceVidPid == e.GetVidPid())
             {
                 if (!e.IsConnected())

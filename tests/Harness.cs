@@ -134,6 +134,7 @@ namespace CyleRex.Tests
         public static Func<bool> Answer(DialogResult button, Action meanwhile = null, Func<bool> ready = null)
         {
             bool shown = false;
+            int waited = 0;
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
             {
@@ -148,7 +149,8 @@ namespace CyleRex.Tests
                         shown = true;
                         meanwhile?.Invoke();
                     }
-                    if (ready == null || ready())
+                    // Answers after 30 s all the same, so that a test fails rather than hangs.
+                    if (ready == null || ready() || ++waited > 300)
                     {
                         timer.Stop();
                         open.DialogResult = button;
