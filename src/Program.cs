@@ -13,10 +13,7 @@ namespace CyleRex
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
 
-            using (FileStream fs = File.OpenRead(AppDomain.CurrentDomain.BaseDirectory + "UpdateInfo.xml"))
-            {
-                Common.updateInfo = (UpdateInfo)new XmlSerializer(typeof(UpdateInfo)).Deserialize(fs);
-            }
+            LoadUpdateInfo();
 
             // Each form sets the page that follows it; closing a form without doing so ends the program.
             while (Common.NextPage != PageIndex.Close)
@@ -31,6 +28,17 @@ namespace CyleRex
                 {
                     Application.Run(new FormCongratulation());
                 }
+            }
+        }
+
+        /// <summary>
+        /// Reads the product from UpdateInfo.xml beside the exe.
+        /// </summary>
+        internal static void LoadUpdateInfo()
+        {
+            using (FileStream fs = File.OpenRead(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UpdateInfo.xml")))
+            {
+                Common.updateInfo = (UpdateInfo)new XmlSerializer(typeof(UpdateInfo)).Deserialize(fs);
             }
         }
     }

@@ -4,7 +4,6 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml.Serialization;
 using CyleRex;
 using Xunit;
 
@@ -60,10 +59,7 @@ namespace CyleRex.Tests
         /// <summary>The program's start: the sample product and the first page.</summary>
         public static void Start()
         {
-            using (FileStream fs = File.OpenRead(Dir + "UpdateInfo.xml"))
-            {
-                Common.updateInfo = (UpdateInfo)new XmlSerializer(typeof(UpdateInfo)).Deserialize(fs);
-            }
+            Program.LoadUpdateInfo();
             Common.deviceconnected = false;
             Common.romdevconnected = false;
             Common.CXFWNeedUpdate = true;
