@@ -344,9 +344,9 @@ namespace CyleRex
                                 if (retdata[1] == 0x81 && retdata[2] == 0x01)
                                 {
                                     string tmpSTM32FWVer = "";
-                                    // Minor and patch are zero-padded to two digits so the string
-                                    // comparison below orders them. Example: 1, 2, 10 gives
-                                    // "1.02.10", which compares below "1.03.00".
+                                    // Minor and patch are zero-padded to two digits for display.
+                                    // The comparison below orders the parts as numbers. Example:
+                                    // 9, 0, 0 gives "9.00.00", which compares below "10.00.00".
                                     tmpSTM32FWVer = string.Format("{0}.{1:d2}.{2:d2}", retdata[3], retdata[4], retdata[5]);
                                     // "0.00.00" is treated as a failed read and retried.
                                     if (tmpSTM32FWVer == "" || tmpSTM32FWVer == "0.00.00")
@@ -359,11 +359,11 @@ namespace CyleRex
                                         Common.updateInfo.ActSTM32FWVer = tmpSTM32FWVer;
                                         if (Common.devhwid == 128)
                                         {
-                                            Common.updateInfo.STM32VerSame = string.Compare(tmpSTM32FWVer, Common.updateInfo.SecondSTM32NewVer);
+                                            Common.updateInfo.STM32VerSame = new Version(tmpSTM32FWVer).CompareTo(new Version(Common.updateInfo.SecondSTM32NewVer));
                                         }
                                         else
                                         {
-                                            Common.updateInfo.STM32VerSame = string.Compare(tmpSTM32FWVer, Common.updateInfo.STM32NewVer);
+                                            Common.updateInfo.STM32VerSame = new Version(tmpSTM32FWVer).CompareTo(new Version(Common.updateInfo.STM32NewVer));
                                         }
 
 
@@ -804,7 +804,8 @@ namespace CyleRex
                 }
             }
             // The normal-mode ID is tried first, then the recovery-mode ID. If neither device is
-            // present, result keeps its previous value.
+            // present, the run fails.
+            result = false;
             if (device.IsExist(Convert.ToUInt32(Common.updateInfo.VID, 16), Convert.ToUInt32(Common.updateInfo.PID, 16)) == true)
             {
                 result = device.UpdateCXFW(Common.updateInfo.VID, Common.updateInfo.PID, (bool)verifyonly, filepath);
@@ -1378,9 +1379,9 @@ namespace CyleRex
                     retry++;
                     device.Delay(Common.updateInfo.RetryDelay);
                 }
-                // If 10 sends go unacknowledged, the whole transfer is aborted and the completion
-                // handler takes the failure path.
-                if (retry >= 10)
+                // If 10 sends go unacknowledged or the device is unplugged, the whole transfer is
+                // aborted and the completion handler takes the failure path.
+                if (retry >= 10 || Common.deviceconnected == false)
                 {
                     e.Result = 0;
                     break;
@@ -1390,6 +1391,7 @@ namespace CyleRex
 
             BR.Close();
             FileNo.Close();
+            HIDClass.CloseHandle(deviceHandle);
             if (Convert.ToInt32(e.Result) == 1)
             {
                 e.Result = 1; // OK

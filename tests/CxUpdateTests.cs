@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 using System.Runtime.InteropServices;
 using System.Text;
@@ -80,6 +81,25 @@ namespace CyleRex.Tests
                 Assert.Equal(PageIndex.FormCongratulation, Common.NextPage);
                 Assert.Contains("mode=normal", State());
                 Assert.Contains("cxver=0107", State());
+            });
+        }
+
+        [Fact]
+        public void RunWithNeitherDeviceFailsAfterAnEarlierSuccess()
+        {
+            OnUiThread(() =>
+            {
+                Start();
+                Device("normal", "0107");
+                using (FormUpdateFW form = new FormUpdateFW())
+                {
+                    FieldInfo result = typeof(FormUpdateFW).GetField("result", BindingFlags.NonPublic | BindingFlags.Instance);
+                    form.ProgramCXFW(true);
+                    Assert.True((bool)result.GetValue(form));
+                    Device("none");
+                    form.ProgramCXFW(true);
+                    Assert.False((bool)result.GetValue(form));
+                }
             });
         }
 

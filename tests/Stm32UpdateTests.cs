@@ -31,6 +31,31 @@ namespace CyleRex.Tests
         }
 
         [Fact]
+        public void UnplugDuringTheTransferFailsWithoutReporting100Percent()
+        {
+            OnUiThread(() =>
+            {
+                Start();
+                Device("normal", "0107", "1.01.00");
+                using (FormUpdateFW form = ShowUpdater())
+                {
+                    // Slow sends leave time to unplug between chunks.
+                    Common.updateInfo.SendAndGetDelay = 200;
+                    CustomProgressBar.CustomProgressBar bar = (CustomProgressBar.CustomProgressBar)Control(form, "progressBarupdate");
+                    int shown = -1;
+                    Func<bool> asked = Answer(DialogResult.Cancel, () => shown = bar.Value);
+                    Click(form, "buttonUpdate");
+                    Pump(() => bar.Value >= 10, 10);
+                    Device("none");
+                    Pump(() => Control(form, "labelUpdateInfor").Text == Properties.Resources.updatefailnoretry, 20);
+                    Assert.True(asked());
+                    Assert.InRange(shown, 10, 99);
+                    Assert.Contains("stm32ver=1.01.00", State());
+                }
+            });
+        }
+
+        [Fact]
         public void FirmwareCrcIsXmodemFoldedChunkByChunk()
         {
             Common.FWCRC = 0;

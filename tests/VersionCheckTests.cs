@@ -51,6 +51,22 @@ namespace CyleRex.Tests
         }
 
         [Fact]
+        public void Stm32VersionsCompareByNumberNotByText()
+        {
+            OnUiThread(() =>
+            {
+                Start();
+                Common.updateInfo.STM32NewVer = "10.00.00";
+                Device("normal", "0107", "9.00.00");
+                using (FormUpdateFW form = ShowUpdater())
+                {
+                    Assert.True(Common.STM32FWNeedUpdate);
+                    Assert.Equal(Properties.Resources.anupdaterequired, Control(form, "labelPromptMessage").Text);
+                }
+            });
+        }
+
+        [Fact]
         public void UnpluggedDeviceShowsThePromptAndNoVersions()
         {
             OnUiThread(() =>
