@@ -1316,7 +1316,7 @@ namespace CyleRex
             // end-of-update command.
             Common.FWCRC = 0;
 
-            byte retcrc = 0;
+            byte sequence = 0;
             while (BR.BaseStream.Position != BR.BaseStream.Length)
             {
                 // Progress is the file position before this chunk is read. So 0 is reported first,
@@ -1339,8 +1339,8 @@ namespace CyleRex
                 dataBuffer[2] = (byte)(data.Length); //data length
                 // The sequence byte wraps from 255 to 0. The device must echo it back so an ack
                 // for an earlier packet is not taken as an ack for this one.
-                dataBuffer[3] = retcrc++; //CRC
-                byte tmpcrc = dataBuffer[3];
+                dataBuffer[3] = sequence++;
+                byte sentsequence = dataBuffer[3];
                 Array.Copy(data, 0, dataBuffer, 4, data.Length);
                 dataBuffer[36] = checksum(dataBuffer.Length, dataBuffer);
                 // Each chunk gets up to 10 sends. Each send polls up to 100 times for an ack with
@@ -1365,13 +1365,13 @@ namespace CyleRex
                         Array.Clear(chkdata, 0, chkdata.Length);
                         chkdata[0] = 0x61;
                         HIDClass.HidD_GetInputReport(deviceHandle, chkdata, chkdata.Length);
-                        if (chkdata[1] == 0x86 && chkdata[2] == 0x01 && chkdata[3] == tmpcrc)
+                        if (chkdata[1] == 0x86 && chkdata[2] == 0x01 && chkdata[3] == sentsequence)
                         {
                             break;
                         }
                         device.Delay(Common.updateInfo.RetryDelay);
                     }
-                    if ((chkdata[1] == 0x86 && chkdata[2] == 0x01 && chkdata[3] == tmpcrc))
+                    if ((chkdata[1] == 0x86 && chkdata[2] == 0x01 && chkdata[3] == sentsequence))
                     {
                         break;
                     }
