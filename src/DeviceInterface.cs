@@ -210,11 +210,7 @@ namespace CyleRex
                 // becomes 0x0012.
                 cxfw = (UInt16) (cxfw & 0x00FF);
             }
-            // Formatting to hex text and parsing it back as hex returns the same number, e.g. 0x12
-            // gives "12" and then 0x12, so the value is not changed.
-            string str = String.Format("{0:X}", cxfw);
-
-            return Convert.ToUInt16(str,16);
+            return cxfw;
         }
 
         /// <summary>

@@ -146,7 +146,7 @@ namespace CyleRex
             {
                 labelCurFWver.ForeColor = Common.lightgray;
                 labelCurFWver.Visible = true;
-                labelCurFWver.Text = Properties.Resources.devicever + "";
+                labelCurFWver.Text = Properties.Resources.devicever;
 
                 labeltargetver.Visible = true;
                 labeltargetver.Text = Properties.Resources.newver + Common.updateInfo.TargetFWVer;
@@ -266,7 +266,7 @@ namespace CyleRex
                         Thread.Sleep(2000);
                         labelCurFWver.ForeColor = Common.lightgray;
                         labelCurFWver.Visible = true;
-                        labelCurFWver.Text = Properties.Resources.devicever + "";
+                        labelCurFWver.Text = Properties.Resources.devicever;
 
                         labeltargetver.Visible = true;
                         labeltargetver.Text = Properties.Resources.newver + Common.updateInfo.TargetFWVer;
@@ -343,15 +343,13 @@ namespace CyleRex
                                 // bytes follow as major, minor, patch.
                                 if (retdata[1] == 0x81 && retdata[2] == 0x01)
                                 {
-                                    string tmpSTM32FWVer = "";
                                     // Minor and patch are zero-padded to two digits for display.
                                     // The comparison below orders the parts as numbers. Example:
                                     // 9, 0, 0 gives "9.00.00", which compares below "10.00.00".
-                                    tmpSTM32FWVer = string.Format("{0}.{1:d2}.{2:d2}", retdata[3], retdata[4], retdata[5]);
+                                    string tmpSTM32FWVer = string.Format("{0}.{1:d2}.{2:d2}", retdata[3], retdata[4], retdata[5]);
                                     // "0.00.00" is treated as a failed read and retried.
                                     if (tmpSTM32FWVer == "" || tmpSTM32FWVer == "0.00.00")
                                     {
-                                        tmpSTM32FWVer = "";
                                         continue;
                                     }
                                     else
@@ -404,8 +402,6 @@ namespace CyleRex
                         {
                             e.Result = 1;
 
-                            string strTargetFWVer = Common.updateInfo.TargetFWVer.ToString("X4");
-                            string strActFWVer = Common.updateInfo.ActFWVer.ToString("X4");
                             if (Common.updateInfo.TargetFWVer > Common.updateInfo.ActFWVer)
                             {
                                 Common.updateInfo.VerSame = false;
@@ -448,9 +444,7 @@ namespace CyleRex
                 sum += data[i];
             //byte sum check
             byte[] bsumcheck = BitConverter.GetBytes(sum);
-            byte checksum = (byte)(0xff - bsumcheck[0] + 0x01);
-
-            return checksum;
+            return (byte)(0xff - bsumcheck[0] + 0x01);
         }
 
         /// <summary>
@@ -462,8 +456,7 @@ namespace CyleRex
         private bool STM32CmdSend(byte rptid, byte controlid, byte datalen, byte[] data, byte[] retdata)
         {
             bool retval = false;
-            IntPtr deviceHandle = IntPtr.Zero;
-            deviceHandle = HIDClass.OpenDevice(Common.updateInfo.VID, Common.updateInfo.PID, Common.updateInfo.OutputRptLen, Common.updateInfo.InputRptLen);
+            IntPtr deviceHandle = HIDClass.OpenDevice(Common.updateInfo.VID, Common.updateInfo.PID, Common.updateInfo.OutputRptLen, Common.updateInfo.InputRptLen);
             if (deviceHandle != IntPtr.Zero)
             {
                 byte[] dataBuffer = new byte[37];
@@ -565,7 +558,7 @@ namespace CyleRex
                 {
                     // This covers every state up to and including STATE_FAILED. Later states fall
                     // through to the branches below.
-                    if ((curstate < eState.STATE_FAILED) || (curstate == eState.STATE_FAILED))
+                    if (curstate <= eState.STATE_FAILED)
                     {
                         if (curstate == eState.STATE_CHECKFW)
                         {
@@ -758,13 +751,11 @@ namespace CyleRex
                 {
                     FileStream fs1 = new FileStream(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "CXFW.ptc", FileMode.Create);
                     StreamWriter sw1 = new StreamWriter(fs1);
-                    ResourceSet resourceSet;
-                    resourceSet = new ResourceSet(Common.resfile);
-                    long filesize = 0;
-                    filesize = Convert.ToInt64(resourceSet.GetObject("CXFWLineNum"));
+                    ResourceSet resourceSet = new ResourceSet(Common.resfile);
+                    long filesize = Convert.ToInt64(resourceSet.GetObject("CXFWLineNum"));
                     for (int i = 0; i < filesize; i++)
                     {
-                        string tmp = (resourceSet.GetObject("CXFWLine" + i).ToString()).Trim();
+                        string tmp = resourceSet.GetObject("CXFWLine" + i).ToString().Trim();
                         sw1.Write(tmp);
                         // Each resource line is trimmed and then ends with CR LF.
                         sw1.Write("\x0D\x0A");
@@ -778,23 +769,17 @@ namespace CyleRex
                 {
                     FileStream fs1 = new FileStream(AppDomain.CurrentDomain.SetupInformation.ApplicationBase + "CXFW.sfs", FileMode.Create);
                     BinaryWriter bw1 = new BinaryWriter(fs1);
-                    ResourceSet resourceSet;
-                    resourceSet = new ResourceSet(Common.resfile);
-                    long filesize = 0;
-                    filesize = Convert.ToInt64(resourceSet.GetObject("CXFileSize"));
+                    ResourceSet resourceSet = new ResourceSet(Common.resfile);
+                    long filesize = Convert.ToInt64(resourceSet.GetObject("CXFileSize"));
                     long writesize = 0;
                     int index = 0;
-                    int writeCnt = 0;
                     // Numbered sectors are appended until the byte count reaches CXFileSize. The
                     // last sector is written in full, so the file can be longer than CXFileSize.
                     while (writesize < filesize)
                     {
-                        byte[] outputdata;
-                        outputdata = (byte[])resourceSet.GetObject("CXFWSector" + (index++));
+                        byte[] outputdata = (byte[])resourceSet.GetObject("CXFWSector" + (index++));
                         writesize = writesize + outputdata.Length;
                         bw1.Write(outputdata);
-
-                        writeCnt++;
                     }
 
 
@@ -872,11 +857,11 @@ namespace CyleRex
                     // When an STM32 update follows, CX writing takes 0-20% and CX verify takes
                     // 20-40%, leaving 40-100% for the STM32 stage. Example: verify at 50% shows as
                     // 30%.
-                    p = (int)(((float)e.ProgressPercentage) * 0.2);
+                    p = (int)(e.ProgressPercentage * 0.2);
                 }
                 else if (curstate == eState.STATE_VERIFY)
                 {
-                    p = (int)(((float)(e.ProgressPercentage) * 0.2) + 20);
+                    p = (int)(e.ProgressPercentage * 0.2 + 20);
 
                 }
 
@@ -887,18 +872,18 @@ namespace CyleRex
                 {
                     if (Common.updateInfo.PID == "0549")
                     {
-                        p = (int)e.ProgressPercentage;
+                        p = e.ProgressPercentage;
                     }
                     else
                     {
-                        p = (int)e.ProgressPercentage;
+                        p = e.ProgressPercentage;
                     }
                 }
                 else if (curstate == eState.STATE_VERIFY)
                 {
                     // Without an STM32 stage, verify fills the upper half. Example: verify at 40%
                     // shows as 70%.
-                    p = (int)((float)(e.ProgressPercentage) * 0.5 + 50);
+                    p = (int)(e.ProgressPercentage * 0.5 + 50);
                 }
             }
             labelUpdateprogress.Text = p + "%";
@@ -1355,8 +1340,7 @@ namespace CyleRex
 
                     byte[] chkdata = new byte[37];
                     device.Delay(Common.updateInfo.SendAndGetDelay);
-                    int i = 0;
-                    for (i = 0; i < 100; i++)
+                    for (int i = 0; i < 100; i++)
                     {
                         if (Common.deviceconnected == false)
                         {
@@ -1394,7 +1378,6 @@ namespace CyleRex
             HIDClass.CloseHandle(deviceHandle);
             if (Convert.ToInt32(e.Result) == 1)
             {
-                e.Result = 1; // OK
                 backgroundWorkerProgram.ReportProgress(100);
             }
         }
@@ -1428,11 +1411,11 @@ namespace CyleRex
             {
                 // With a CX update in the same run, STM32 programming fills the 40-100% band.
                 // Example: 50% of the STM32 transfer shows as 40 + 30 = 70%.
-                p = (int)(0.40 * 100 + 0.6 * ((double)e.ProgressPercentage));
+                p = (int)(0.40 * 100 + 0.6 * e.ProgressPercentage);
             }
             else
             {
-                p = (int)(e.ProgressPercentage);
+                p = e.ProgressPercentage;
             }
 
             progressBarupdate.Value = p;
