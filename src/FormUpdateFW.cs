@@ -127,8 +127,8 @@ namespace CyleRex
             labelCurFWver.Location = new Point(labelCurFWver.Location.X, ClientSize.Height - 40 - labeltargetver.Height - labelCurFWver.Height);
             labeltargetver.Location = new Point(labeltargetver.Location.X, ClientSize.Height - 32 - labeltargetver.Height);
 
-            buttonUpdate.Location = new Point(ClientSize.Width - 40 - buttonUpdate.Width, ClientSize.Height - 30 - buttonUpdate.Size.Height);
-            buttonCancel.Location = new Point(ClientSize.Width - 50 - buttonUpdate.Width - buttonCancel.Width, ClientSize.Height - 30 - buttonCancel.Size.Height);
+            buttonUpdate.Location = new Point(ClientSize.Width - 40 - buttonUpdate.Width, ClientSize.Height - Common.hspacebtnbottom - buttonUpdate.Size.Height);
+            buttonCancel.Location = new Point(ClientSize.Width - 50 - buttonUpdate.Width - buttonCancel.Width, ClientSize.Height - Common.hspacebtnbottom - buttonCancel.Size.Height);
 
             BringToFront();
 
